@@ -7,7 +7,7 @@ namespace GetAssemblyInfo
 
     /// These are the things that get stored in memory you can get them later lets get started.
     /// </summary>
-    class CGetAssemblyInfo
+    public class CGetAssemblyInfo
     {
         private GetInfo stGetInfo;
 

@@ -8,7 +8,7 @@ namespace ToolLibrary {
     /// <summary>
     /// XMLファイルを読み込みます
     /// </summary>
-    class CXmlProperty {
+    public class CXmlProperty {
         /// <summary>
         /// <param name="sFileName">XMLのファイル名</param>
         /// </summary>
