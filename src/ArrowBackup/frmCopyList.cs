@@ -53,6 +53,7 @@ namespace ArrowBackup
             if (cXml.GetProperty("ARROWBACKUP", "SYSTEM", "LIST.L", "VALUE", ref iLeft) == false) { iLeft = 100; }
             if (cXml.GetProperty("ARROWBACKUP", "SYSTEM", "LIST.W", "VALUE", ref iWidth) == false) { iWidth = 600; }
             if (cXml.GetProperty("ARROWBACKUP", "SYSTEM", "LIST.H", "VALUE", ref iHeight) == false) { iHeight = 300; }
+            this.SetBounds(iLeft, iTop, iWidth, iHeight);
 
             dgvList.AllowUserToAddRows = false;
             dgvList.Columns.Clear();
@@ -191,6 +192,7 @@ namespace ArrowBackup
 
                 if (this.folderBrowserDialog1.ShowDialog() == DialogResult.OK)
                 {
+                    dgvList.EndEdit();
                     dgvList[giCols, giRows].Value = this.folderBrowserDialog1.SelectedPath;
                     // Marks the row as changed in the same way a typed edit does.
                     dgvList_CellEndEdit(null, null);
