@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Security.Cryptography;
 using System.Collections;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Windows.Forms;
 
@@ -381,8 +382,9 @@ namespace ToolLibrary
                 // Worked example of the name rule: "C:\Data" becomes "C:\Data." and then
                 // "C:\Data..$$$", whose file name "Data..$$$" loses its last four characters to
                 // give "Data.". With a target of "D:\Backup", the names differ, so the target
-                // becomes "D:\Backup.\Data.". Windows drops trailing dots from path segments, so
-                // this resolves to "D:\Backup\Data". When both folders already end in the same
+                // becomes "D:\Backup.\Data.". The dots that end a path segment are dropped when
+                // sourcePath and destinationPath are set, as Windows does, so this gives
+                // "D:\Backup\Data" on every system. When both folders already end in the same
                 // name, the target is used as given.
                 string sSourceName = Path.GetFileName(sSolPathChk + ".$$$");
                 string sDestinatoinName = Path.GetFileName(sDesPathChk + ".$$$");
@@ -428,8 +430,8 @@ namespace ToolLibrary
                 bTerm = false;                  // 強制停止フラグ    
                 bMirrorTerm = false;            // Mirrorループ停止フラグ
             // フォルダのコピー要否引数 
-                sourcePath = sSolPathChk;
-                destinationPath = sDesPathChk;
+                sourcePath = DropSegmentDots(sSolPathChk);
+                destinationPath = DropSegmentDots(sDesPathChk);
                 StatusBuf(0, "ファイル情報収集中...");
         // 作成ファイルリスト
             // 作成ファイルリスト変数初期化
@@ -729,8 +731,8 @@ namespace ToolLibrary
                 bMirrorTerm = false;            // Mirrorループ停止フラグ
 
                 // フォルダのコピー要否引数 
-                sourcePath = sSolPathChk;
-                destinationPath = sDesPathChk;
+                sourcePath = DropSegmentDots(sSolPathChk);
+                destinationPath = DropSegmentDots(sDesPathChk);
                 StatusBuf(0, "ファイル情報収集中...");
 
             // 作成ファイルリスト
@@ -1172,6 +1174,7 @@ namespace ToolLibrary
                         if (!diTo.Exists)
                         {
                             diTo.Create();
+                            diTo.Refresh();
                             diTo.Attributes = diFrom.Attributes;
                             diTo.CreationTime = diFrom.CreationTime;
                             diTo.LastAccessTime = diFrom.LastAccessTime;
@@ -1377,6 +1380,7 @@ namespace ToolLibrary
                         {
                             StatusBuf(iTh, "[Error]" + Path.GetDirectoryName((string)htSourceFile[htFileNo[i]]) + " -> Folder not found.");
                             ErrInfo("Folder not found. '" + Path.GetDirectoryName((string)htSourceFile[htFileNo[i]]) + "'");
+                            lock (htFileNo) { htFileNo.Remove(i); }
                             break;
                         }
 
@@ -1384,6 +1388,7 @@ namespace ToolLibrary
                         {
                             StatusBuf(iTh, "[Error]" + Path.GetDirectoryName((string)htDestinationFile[htFileNo[i]]) + " -> Folder not found.");
                             ErrInfo("Folder not found. '" + Path.GetDirectoryName((string)htDestinationFile[htFileNo[i]]) + "'");
+                            lock (htFileNo) { htFileNo.Remove(i); }
                             break;
                         }
 
@@ -1394,6 +1399,7 @@ namespace ToolLibrary
                             {
                                 StatusBuf(iTh, "[Error]" + Path.GetFileName((string)htSourceFile[htFileNo[i]]) + " -> File not found.");
                                 ErrInfo("File not found. '" + Path.GetFileName((string)htSourceFile[htFileNo[i]]) + "'");
+                                lock (htFileNo) { htFileNo.Remove(i); }
                                 continue;
                             }
 
@@ -1402,6 +1408,7 @@ namespace ToolLibrary
                                 StatusBuf(iTh, "[Error]" + Path.GetFileName((string)htDestinationFile[htFileNo[i]]) + " -> File not found.");
                                 lstVerifyErrFile.Add((string)htDestinationFile[htFileNo[i]]);   // v2.0.1.7 ベリファイエラーファイル名設定
                                 ErrInfo("File not found. '" + Path.GetFileName((string)htDestinationFile[htFileNo[i]]) + "'");
+                                lock (htFileNo) { htFileNo.Remove(i); }
                                 continue;
                             }
 
@@ -1640,6 +1647,11 @@ namespace ToolLibrary
                 // and verify workers write the slot of their own number 0 to 3, so they share
                 // these slots.
                 gsStatusInfo[iThNo] = sMsg;
+            }
+            /// <summary>パスの各階層末尾のドットを削除（Windows と同じパスにする）</summary>
+            private static string DropSegmentDots(string sPath)
+            {
+                return Regex.Replace(sPath, @"(?<=[^\\/.])\.+(?=[\\/]|$)", "");
             }
             /// <summary>処理エラー情報リスト作成</summary>
             private void ErrInfo(string sMsg)
