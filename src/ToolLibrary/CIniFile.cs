@@ -180,6 +180,10 @@ namespace ToolLibrary
 				}
 			}
 
+			if (sResult.Length == 0)
+			{
+				return new string[0];
+			}
 			// Drops the trailing '\n' from AppendLine; the '\r' before it is removed by the
 			// Replace below.
 			sResult.Remove(sResult.Length - 1, 1);	//末尾の'\n'を削除。
@@ -223,7 +227,10 @@ namespace ToolLibrary
 				}
 			}
 
-			// With no '=' lines the builder is empty and this Remove throws on length -1.
+			if (sResult.Length == 0)
+			{
+				return new string[0];
+			}
 			sResult.Remove(sResult.Length - 1, 1);	//末尾の'\n'を削除。
 
 			return sResult.Replace("\r", "").ToString().Split('\n');
@@ -840,11 +847,8 @@ namespace ToolLibrary
 					else
 					{
 						//次のセクションの前にキーを追加
-						if (!TextFileAccessWrite(iEndLine, sRecord))
+						if (!TextFileAccessWrite(iEndLine + 1, sRecord))
 						{
-							// Inserting at iEndLine puts the key before the section's last line
-							// rather than after it; with a blank spacer line the key lands above
-							// the blank.
 							return false;
 						}
 					}
@@ -1386,10 +1390,10 @@ namespace ToolLibrary
 						iLine++;
 						if (iLine >= iStartLine && iLine <= iEndLine)
 						{
-							// AppendLine adds "\r\n", so after splitting on '\n' each element
-							// except the last keeps a trailing '\r'; the value slicing in the
-							// readers relies on that.
-							sbData.AppendLine(sLine);
+							// Each line ends in "\r\n" on every system, so after splitting on '\n'
+							// each element keeps a trailing '\r'; the value slicing in the readers
+							// relies on that.
+							sbData.Append(sLine).Append("\r\n");
 						}
 
 						//終端に達した場合はBreak
@@ -1404,8 +1408,12 @@ namespace ToolLibrary
 					srReadFile.Close();
 				}
 			}
-			// Removes only the final '\n' of the last line, leaving its '\r'. On an empty range
-			// the builder is empty and this throws, so callers either catch the error or see it.
+			// An empty range gives no lines.
+			if (sbData.Length == 0)
+			{
+				return new string[0];
+			}
+			// Removes only the final '\n' of the last line, leaving its '\r'.
 			sbData.Remove(sbData.Length - 1, 1);	//末尾の'\n'を削除
 
 			return sbData.ToString().Split('\n');

@@ -313,8 +313,7 @@ namespace ToolLibrary {
         /// <param name="iData">登録する整数値</param>
         /// <returns>true:正常 false:異常</returns>
         public bool GetProperty(string sRootTag, string sTag1, string sTag2, string sKeyName, string sAttribute, ref int iData) {
-            // The string overload returns true with an empty string when no two-level entry
-            // matches, so Convert.ToInt32 fails on "" and this returns false through the catch.
+            // A missing entry or text that does not convert returns false.
             string sData = "";
             try {
                 if (GetProperty(sRootTag, sTag1, sTag2, sKeyName, sAttribute, ref sData)) {
@@ -452,8 +451,7 @@ namespace ToolLibrary {
                             bFind = true;
                         }
                     }
-                    // The one-level lookup returns false when nothing matches, while the two-level
-                    // branch below returns true with an empty string.
+                    // Both levels return false when nothing matches.
                     if (bFind == false) return false;
                 }
                 else {
@@ -462,13 +460,14 @@ namespace ToolLibrary {
                         = from el in xFile.Element(sRootTag).Element(sTag1).Elements(sTag2)
                           select el;
                     sData = "";
-                    // No found flag is kept here, so a missing key yields true with sData set to
-                    // "".
+                    bool bFind = false;
                     foreach (XElement elm in elems) {
                         if (elm.Attribute(sKeyName) != null && elm.Attribute(sKeyName).Value == sAttribute) {
                             sData = elm.Value;
+                            bFind = true;
                         }
                     }
+                    if (bFind == false) return false;
                 }
             }
             catch (System.Exception) {
