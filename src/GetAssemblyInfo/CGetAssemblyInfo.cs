@@ -11,7 +11,7 @@ namespace GetAssemblyInfo
     {
         private GetInfo stGetInfo;
 
-        public void CGetAeemblyInfo()
+        public CGetAssemblyInfo()
         {
             stGetInfo = new GetInfo();
 
