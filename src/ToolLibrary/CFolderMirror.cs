@@ -52,6 +52,7 @@ namespace ToolLibrary
         bool bTerm;             // 強制停止フラグ     true:強制的に停止する
         bool bMirrorTerm;       // Mirrorループ停止   true:強制的にループ停止
         bool bErr;              // 致命的なエラー発生 true:エラー発生
+        bool bScanErr;          // コピー元の読込エラー true:削除しない
         bool dProEnable;                                        // プラグレスバー取得要否
         List<string> lstErrInfo = new List<string>();          // ErrInfo 保有数無制限
         List<string> lstCopyErrFile = new List<string>();      // ファイルコピー時エラー上限４０件
@@ -371,13 +372,14 @@ namespace ToolLibrary
                 // 引数チェック
                 string sSolPathChk = sSourcePath + ".";
                 string sDesPathChk = sDestinationPath + ".";
-                if (sSolPathChk.Substring(sSolPathChk.Length - 1, 1) == @"\")
+                // 末尾の区切り文字を削除（ルートフォルダは除く）
+                if (Path.GetFileName(sSourcePath) == "" && Path.GetPathRoot(sSourcePath) != sSourcePath)
                 {
-                    sSolPathChk = sSolPathChk.Remove(sSolPathChk.Length - 1, 1);
+                    sSolPathChk = sSolPathChk.Remove(sSolPathChk.Length - 2, 1);
                 }
-                if (sDesPathChk.Substring(sDesPathChk.Length - 1, 1) == @"\")
+                if (Path.GetFileName(sDestinationPath) == "" && Path.GetPathRoot(sDestinationPath) != sDestinationPath)
                 {
-                    sDesPathChk = sDesPathChk.Remove(sDesPathChk.Length - 1, 1);
+                    sDesPathChk = sDesPathChk.Remove(sDesPathChk.Length - 2, 1);
                 }
                 // Worked example of the name rule: "C:\Data" becomes "C:\Data." and then
                 // "C:\Data..$$$", whose file name "Data..$$$" loses its last four characters to
@@ -403,6 +405,7 @@ namespace ToolLibrary
                 // 戻り値処理状態
                 bExecuted = true;
                 bErr = false;
+                bScanErr = false;
 
                 // 戻り値処理情報の初期化
                 iUpDate = 0;                // 更新数
@@ -486,6 +489,11 @@ namespace ToolLibrary
                 // files, and counts every entry in both. So both maxima equal the entry count.
                 iProFileDelMax = iDelTbCnt;              // プログレスの処理値（ファイル削除）
                 iProFolDelMax = iDelTbCnt;               // プログレスの処理値（フォルダ削除）
+            // コピー元の一覧が不完全な場合は削除しない
+                if ((bErr == true) || (bScanErr == true))
+                {
+                    bDeleteFlag = false;
+                }
             // 削除処理スレッド作成
                 Thread thFileDel = new Thread(new ThreadStart(thFileDelete));
             // 作成テーブル処理
@@ -680,13 +688,14 @@ namespace ToolLibrary
                 // 引数チェック
                 string sSolPathChk = sDiffFolder1 + ".";
                 string sDesPathChk = sDiffFolder2 + ".";
-                if (sSolPathChk.Substring(sSolPathChk.Length - 1, 1) == @"\")
+                // 末尾の区切り文字を削除（ルートフォルダは除く）
+                if (Path.GetFileName(sDiffFolder1) == "" && Path.GetPathRoot(sDiffFolder1) != sDiffFolder1)
                 {
-                    sSolPathChk = sSolPathChk.Remove(sSolPathChk.Length - 1, 1);
+                    sSolPathChk = sSolPathChk.Remove(sSolPathChk.Length - 2, 1);
                 }
-                if (sDesPathChk.Substring(sDesPathChk.Length - 1, 1) == @"\")
+                if (Path.GetFileName(sDiffFolder2) == "" && Path.GetPathRoot(sDiffFolder2) != sDiffFolder2)
                 {
-                    sDesPathChk = sDesPathChk.Remove(sDesPathChk.Length - 1, 1);
+                    sDesPathChk = sDesPathChk.Remove(sDesPathChk.Length - 2, 1);
                 }
                 string sSourceName = Path.GetFileName(sSolPathChk + ".$$$");
                 string sDestinatoinName = Path.GetFileName(sDesPathChk + ".$$$");
@@ -962,6 +971,7 @@ namespace ToolLibrary
                         {
                             StatusBuf(1, "[Error]" + e.Message);
                             ErrInfo(e.Message);
+                            bScanErr = true;
                             continue;
                         }
 
@@ -1193,7 +1203,7 @@ namespace ToolLibrary
                         else
                         {
                             StatusBuf(iTh, "[Error]" + Path.GetFileName((string)htSourceFile[htFileNo[i]]) + " -> File not found.");
-                            ErrInfo(Path.GetFileName("File not found. '" + (string)htSourceFile[htFileNo[i]]) + "'");
+                            ErrInfo("File not found. '" + Path.GetFileName((string)htSourceFile[htFileNo[i]]) + "'");
 
                             // ファイル削除リストテーブル データ配置（ターゲットのみ）
                             lock (htFileNo) { htFileNo.Remove(i); }
@@ -1223,7 +1233,7 @@ namespace ToolLibrary
                                         Interlocked.Increment(ref iUpDate);     // 戻り値処理情報（更新数）
                                         // Recorded so that VerifyCopyOnly can limit verification
                                         // to files written in this run.
-                                        lstCopyFiles.Add(new string[] { (string)htSourceFile[htFileNo[i]], (string)htDestinationFile[htFileNo[i]] });     // ベリファイ用 v2.0.1.7
+                                        lock (lstCopyFiles) { lstCopyFiles.Add(new string[] { (string)htSourceFile[htFileNo[i]], (string)htDestinationFile[htFileNo[i]] }); }     // ベリファイ用 v2.0.1.7
 
                                         StatusBuf(iTh, Path.GetFileName(sCopiedFile) + " -> Renewal");
                                     }
@@ -1237,7 +1247,7 @@ namespace ToolLibrary
                                 catch (Exception e)
                                 {
                                     StatusBuf(iTh, "[Error]" + Path.GetFileName(sCopiedFile) + " -> Renewal");
-                                    lstCopyErrFile.Add(sCopiedFile);       // コピーエラーファイル名設定
+                                    lock (lstCopyErrFile) { lstCopyErrFile.Add(sCopiedFile); }       // コピーエラーファイル名設定
                                     ErrInfo(e.Message + " '" + Path.GetFileName(sCopiedFile) + "'");
                                     lock (htFileNo) { htFileNo.Remove(i); }
                                     continue;
@@ -1258,7 +1268,7 @@ namespace ToolLibrary
                                 // a copy error.
                                 File.Copy((string)htSourceFile[htFileNo[i]], (string)htDestinationFile[htFileNo[i]]);
                                 Interlocked.Increment(ref iCopy);       // 戻り値処理情報（コピー数）
-                                lstCopyFiles.Add(new string[] { (string)htSourceFile[htFileNo[i]], (string)htDestinationFile[htFileNo[i]] });     // ベリファイ用 v2.0.1.7
+                                lock (lstCopyFiles) { lstCopyFiles.Add(new string[] { (string)htSourceFile[htFileNo[i]], (string)htDestinationFile[htFileNo[i]] }); }     // ベリファイ用 v2.0.1.7
 
                                 StatusBuf(iTh, Path.GetFileName(sCopiedFile) + " -> Copy");
                             }
@@ -1272,7 +1282,7 @@ namespace ToolLibrary
                             catch (Exception e)
                             {
                                 StatusBuf(iTh, "[Error]" + Path.GetFileName(sCopiedFile) + " -> Copy");
-                                lstCopyErrFile.Add(sCopiedFile);    // コピーエラーファイル名設定
+                                lock (lstCopyErrFile) { lstCopyErrFile.Add(sCopiedFile); }    // コピーエラーファイル名設定
                                 ErrInfo(e.Message + " '" + Path.GetFileName(sCopiedFile) + "'");
                                 lock (htFileNo) { htFileNo.Remove(i); }
                                 continue;
@@ -1406,7 +1416,7 @@ namespace ToolLibrary
                             if (File.Exists((string)htDestinationFile[htFileNo[i]]) == false)
                             {
                                 StatusBuf(iTh, "[Error]" + Path.GetFileName((string)htDestinationFile[htFileNo[i]]) + " -> File not found.");
-                                lstVerifyErrFile.Add((string)htDestinationFile[htFileNo[i]]);   // v2.0.1.7 ベリファイエラーファイル名設定
+                                lock (lstVerifyErrFile) { lstVerifyErrFile.Add((string)htDestinationFile[htFileNo[i]]); }   // v2.0.1.7 ベリファイエラーファイル名設定
                                 ErrInfo("File not found. '" + Path.GetFileName((string)htDestinationFile[htFileNo[i]]) + "'");
                                 lock (htFileNo) { htFileNo.Remove(i); }
                                 continue;
@@ -1417,7 +1427,7 @@ namespace ToolLibrary
                             if (VerifyFiles((string)htSourceFile[htFileNo[i]], (string)htDestinationFile[htFileNo[i]], sVerifyMode) == false)
                             {
                                 StatusBuf(iTh, Path.GetFileName((string)htDestinationFile[htFileNo[i]]) + " -> Verify fail.");
-                                lstVerifyErrFile.Add((string)htDestinationFile[htFileNo[i]]);   // v2.0.1.7 ベリファイエラーファイル名設定
+                                lock (lstVerifyErrFile) { lstVerifyErrFile.Add((string)htDestinationFile[htFileNo[i]]); }   // v2.0.1.7 ベリファイエラーファイル名設定
                                 Interlocked.Increment(ref iErrCnt);     // Copy Error
                             }
                             else
@@ -1434,7 +1444,7 @@ namespace ToolLibrary
                         catch (Exception e)
                         {
                             StatusBuf(iTh, "[Error]" + Path.GetFileName(sVerifiedFile) + " -> Verify");
-                            lstVerifyErrFile.Add(sVerifiedFile);    // v2.0.1.7 ベリファイエラーファイル名設定
+                            lock (lstVerifyErrFile) { lstVerifyErrFile.Add(sVerifiedFile); }    // v2.0.1.7 ベリファイエラーファイル名設定
                             ErrInfo(e.Message + " '" + Path.GetFileName(sVerifiedFile) + "'");
                             lock (htFileNo) { htFileNo.Remove(i); }
                             continue;
@@ -1662,7 +1672,7 @@ namespace ToolLibrary
                 {
                     return;
                 }
-                lstErrInfo.Add(sMsg);     // 処理エラー情報リスト作成
+                lock (lstErrInfo) { lstErrInfo.Add(sMsg); }     // 処理エラー情報リスト作成
                 Interlocked.Increment(ref iErrCnt);
             }
             /// <summary> ベリファイ用ルーチン関数</summary>
@@ -1751,10 +1761,11 @@ namespace ToolLibrary
             /// <returns></returns>
             private bool FileHash(string sFileName, string sMode, ref string sResult)
             {
+                FileStream fs = null;
                 try
                 {
                     // ファイルオープン
-                    FileStream fs = new FileStream(sFileName, FileMode.Open, FileAccess.Read, FileShare.Read);
+                    fs = new FileStream(sFileName, FileMode.Open, FileAccess.Read, FileShare.Read);
                     // 処理領域
                     byte[] bHash = new byte[] { };
 
@@ -1786,6 +1797,11 @@ namespace ToolLibrary
                 {
                     ErrInfo(e.Message);
                     return false;
+                }
+                finally
+                {
+                    // 例外時もファイルクローズ
+                    if (fs != null) { fs.Close(); }
                 }
             }
 

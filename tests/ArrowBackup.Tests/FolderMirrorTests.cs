@@ -127,6 +127,38 @@ namespace ArrowBackup.Tests
         }
 
         [Fact]
+        public void TrailingSeparatorsAreDropped()
+        {
+            CFolderMirror cMirror = new CFolderMirror();
+
+            Assert.True(cMirror.MirrorCopy(sSource + @"\", sTarget + @"\", true));
+
+            Assert.Equal("sub file b", File.ReadAllText(Path.Combine(sCopy, "sub", "b.txt")));
+            Assert.Equal(new[] { sCopy }, Directory.GetDirectories(sTarget));
+        }
+
+        [Fact]
+        public void NoDeletionWithAnIncompleteSourceList()
+        {
+            CFolderMirror cMirror = new CFolderMirror();
+            Assert.True(cMirror.MirrorCopy(sSource, sTarget, true));
+            // A source folder that cannot be listed, here because it is gone.
+            Directory.Move(sSource, sSource + "-away");
+            cMirror.MirrorCopy(sSource, sTarget, true);
+            Assert.True(File.Exists(Path.Combine(sCopy, "sub", "b.txt")));
+            Directory.Move(sSource + "-away", sSource);
+
+            // A file where the empty source folder is to be made stops the source scan.
+            Directory.Delete(Path.Combine(sCopy, "empty"));
+            File.WriteAllText(Path.Combine(sCopy, "empty"), "in the way");
+
+            Assert.False(cMirror.MirrorCopy(sSource, sTarget, true));
+
+            Assert.True(File.Exists(Path.Combine(sCopy, "sub", "b.txt")));
+            Assert.True(File.Exists(Path.Combine(sCopy, "sub", "deep", "d.txt")));
+        }
+
+        [Fact]
         public void EmptyOrEqualFoldersAreRefused()
         {
             CFolderMirror cMirror = new CFolderMirror();
@@ -160,6 +192,12 @@ namespace ArrowBackup.Tests
             Assert.True(tVerify.Wait(TimeSpan.FromSeconds(30)), "VerifyFolders did not return");
             Assert.True(tVerify.Result);
             Assert.Equal(Names(new[] { Path.Combine(sCopy, "sub", "c.txt"), Path.Combine(sCopy, "sub", "deep", "d.txt") }), Names(cMirror.NotMacthFiles));
+
+            // A target folder that is gone is reported, and the verify still ends.
+            Directory.Delete(Path.Combine(sCopy, "sub", "deep"));
+            tVerify = Task.Run(() => cMirror.VerifyFolders(sSource, sTarget));
+            Assert.True(tVerify.Wait(TimeSpan.FromSeconds(30)), "VerifyFolders did not return");
+            Assert.Contains(cMirror.ErrorInfo, s => s.StartsWith("Folder not found."));
         }
 
         [Fact]
