@@ -1061,6 +1061,11 @@ namespace ToolLibrary
 					// unreported; an empty or null list returns false.
 					ret = this.WriteString(sSection, sKey, sValue);
 				}
+				//以前の配列の残りのキーを削除
+				for (int i = list.Length + 1; this.ReadString(sSection, string.Format(sKeyFormat, i), null) != null; i++)
+				{
+					this.WriteString(sSection, string.Format(sKeyFormat, i), null);
+				}
 			}
 			return ret;
 		}
@@ -1248,7 +1253,8 @@ namespace ToolLibrary
 					{
 						iLine++;
 
-						if (sLine.IndexOf('[') != -1 &&
+						//'['で始まる行のみセクション（値の中の括弧は除く）
+						if (sLine.Trim().StartsWith("[") &&
 							sLine.IndexOf(']') != -1)
 						{
 							sLine = sLine.Trim();
@@ -1556,7 +1562,7 @@ namespace ToolLibrary
 		private bool TextFileAccessRead(ref string[] sData)
 		{
 			bool bResult = false;
-			StringBuilder sbWriteData = new StringBuilder();
+			ArrayList alData = new ArrayList();
 
 			if (gsFileName == "")
 			{
@@ -1575,14 +1581,11 @@ namespace ToolLibrary
 					string sLine;
 					while ((sLine = srReadFile.ReadLine()) != null)
 					{
-						sbWriteData.AppendLine(sLine);
-						// A tab separates the lines, so a line that contains a tab splits into
-						// extra elements, and each element keeps its "\r\n".
-						sbWriteData.Append("\t");
+						alData.Add(sLine);
 					}
 					bResult = true;
 
-					sData = sbWriteData.ToString().Split('\t');
+					sData = (string[])alData.ToArray(typeof(string));
 				}
 				finally
 				{

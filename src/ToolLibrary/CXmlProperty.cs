@@ -551,10 +551,12 @@ namespace ToolLibrary {
                 // With either the key name or the value empty, every sTag1 or sTag2 element is
                 // removed regardless of attributes.
                 if (sKeyName == "" || sAttribute == "") {
-                    // DelProperty(sRootTag) lands here with both tags empty and always returns
-                    // false without touching the file.
-                    if (sTag1 == "" && sTag2 == "") return false;
-                    if (sTag2 == "") {
+                    // DelProperty(sRootTag) lands here with both tags empty and removes everything
+                    // under the root.
+                    if (sTag1 == "" && sTag2 == "") {
+                        xFile.Element(sRootTag).RemoveNodes();
+                    }
+                    else if (sTag2 == "") {
                         // ToList takes a snapshot first; calling Remove while iterating the live
                         // Elements sequence would stop the loop early.
                         foreach (XElement elm in xFile.Element(sRootTag).Elements(sTag1).ToList()) {

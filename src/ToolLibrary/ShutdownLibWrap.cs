@@ -35,6 +35,9 @@ namespace ToolLibrary
 
 		[DllImport("advapi32.dll", SetLastError = true)]
 		private static extern bool AdjustTokenPrivileges(IntPtr TokenHandle, bool DisableAllPrivileges, ref TOKEN_PRIVILEGES NewState, int BufferLength, IntPtr PreviousState, IntPtr ReturnLength);
+
+		[DllImport("kernel32.dll", SetLastError = true)]
+		private static extern bool CloseHandle(IntPtr hObject);
 		#endregion
 
 		#region 構造体
@@ -107,6 +110,7 @@ namespace ToolLibrary
 
 			if (!LookupPrivilegeValue(null, "SeShutdownPrivilege", ref luid))
 			{
+				CloseHandle(hToken);
 				throw new Exception("LookupPrivilegeValue");
 			}
 
@@ -116,7 +120,9 @@ namespace ToolLibrary
 			tp.Privileges.Attributes = 0x00000002;	//SE_PRIVILEGE_ENABLED
 			// AdjustTokenPrivileges can return true without granting the privilege, so success
 			// here does not prove the privilege is held.
-			if (!AdjustTokenPrivileges(hToken, false, ref tp, 0, IntPtr.Zero, IntPtr.Zero))
+			bool bResult = AdjustTokenPrivileges(hToken, false, ref tp, 0, IntPtr.Zero, IntPtr.Zero);
+			CloseHandle(hToken);	//トークンを閉じる
+			if (!bResult)
 			{
 				throw new Exception("AdjustTokenPrivileges");
 			}

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 
@@ -208,7 +209,7 @@ namespace ToolLibrary
 		public bool TextFileAccessRead(string sFileName, ref string[] sData)
 		{
 			bool		bResult		= false;
-			StringBuilder	sbWriteData	= new StringBuilder();
+			List<string>	lstData		= new List<string>();
 
 			// 引数のチェック
 			if(sFileName == "") return false;
@@ -221,14 +222,11 @@ namespace ToolLibrary
 					string	sLine;
 					while((sLine=srReadFile.ReadLine())!=null)
 					{
-						sbWriteData.AppendLine(sLine);
-						// Lines are split on tab, so tabs inside a line break it into parts and
-						// each element keeps "\r\n"; the last element is always empty.
-						sbWriteData.Append("\t");
+						lstData.Add(sLine);
 					}
 					bResult = true;
 
-					sData = sbWriteData.ToString().Split('\t');
+					sData = lstData.ToArray();
 				}
 				finally
 				{

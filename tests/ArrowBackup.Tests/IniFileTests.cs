@@ -44,6 +44,7 @@ namespace ArrowBackup.Tests
             Assert.True(ini.Write("Main", "ULong", 18000000000000000000ul));
             Assert.True(ini.Write("Main", "Ratio", 12.25));
             Assert.True(ini.Write("Main", "Name", "バックアップ abc"));
+            Assert.True(ini.Write("Main", "Path", @"C:\[old]\data"));
 
             Assert.True(ini.ReadBool("Main", "Flag", false));
             Assert.Equal(34, ini.ReadInt("Main", "Count", -1));
@@ -52,6 +53,8 @@ namespace ArrowBackup.Tests
             Assert.Equal(18000000000000000000ul, ini.ReadULong("Main", "ULong", 0));
             Assert.Equal(12.25, ini.ReadDouble("Main", "Ratio", 0));
             Assert.Equal("バックアップ abc", ini.ReadString("Main", "Name", ""));
+            Assert.Equal(@"C:\[old]\data", ini.ReadString("Main", "Path", ""));
+            Assert.Equal(new[] { "Main" }, ini.ReadSections());
         }
 
         [Fact]
@@ -124,6 +127,9 @@ namespace ArrowBackup.Tests
             Assert.True(ini.WriteArray("List", "Item{0}", new[] { "one", "two", "three" }, false));
             Assert.Equal(3, ini.ReadArray("List", "Item{0}", out list));
             Assert.Equal(new[] { "one", "two", "three" }, list);
+            Assert.True(ini.WriteArray("List", "Item{0}", new[] { "only" }, false));
+            Assert.Equal(1, ini.ReadArray("List", "Item{0}", out list));
+            Assert.Equal(new[] { "Item1" }, ini.ReadKeys("List"));
 
             ini.Write("Window", new Window { sTitle = "コピーリスト", iWidth = 640 });
             Window cRead = new Window();

@@ -1,6 +1,5 @@
 using System;
 using System.IO;
-using System.Linq;
 using System.Text;
 using ToolLibrary;
 using Xunit;
@@ -41,8 +40,9 @@ namespace ArrowBackup.Tests
             Assert.False(cText.TextFileAccessRead(sFile, 9, ref sData));
 
             string[] sAll = null;
+            Assert.True(cText.TextFileAccessWrite(sFile, "四\t行目"));
             Assert.True(cText.TextFileAccessRead(sFile, ref sAll));
-            Assert.Equal(new[] { "一行目", "二行目", "三行目", "" }, sAll.Select(s => s.TrimEnd('\r', '\n')));
+            Assert.Equal(new[] { "一行目", "二行目", "三行目", "四\t行目" }, sAll);
         }
 
         [Fact]
