@@ -10,8 +10,8 @@ namespace ArrowBackup
     {
         CXmlProperty cXml;
         /// <summary>
-        /// Row and column of the last clicked cell. The end-edit handler and the double-click
-        /// handler read these instead of their event arguments.
+        /// Row and column of the last clicked cell. The end-edit handler takes its row from its
+        /// event arguments; called with null arguments, it uses giRows.
         /// </summary>
         private int giRows;
         private int giCols;
@@ -164,9 +164,9 @@ namespace ArrowBackup
         //*******************************************************
         private void dgvList_CellEndEdit(object sender, DataGridViewCellEventArgs e)
         {
-            // Works on the row in giRows rather than on the event arguments, which is why other
-            // methods can call this with null arguments after setting giRows. The row is coloured
-            // red to mark it as unsaved.
+            // Works on the edited row; other methods call this with null arguments after setting
+            // giRows. The row is coloured red to mark it as unsaved.
+            if (e != null) { giRows = e.RowIndex; }
             dgvList[0, giRows].Style.BackColor = Color.Red;
             dgvList[0, giRows].Style.SelectionBackColor = Color.OrangeRed;
             dgvList[1, giRows].Style.BackColor = Color.Red;
@@ -183,6 +183,8 @@ namespace ArrowBackup
         //*******************************************************
         private void dgvList_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
+            // ヘッダーのダブルクリックは無視
+            if (e.RowIndex == -1 || e.ColumnIndex == -1) { return; }
             //
             // ダイアログ表示
             //
@@ -252,12 +254,14 @@ namespace ArrowBackup
                     if (cXml.SetProperty("ARROWBACKUP", "SYSTEM", "LISTCNT", "VALUE", 0) == false)
                     {
                         MessageBox.Show("設定データの書き込みに失敗しました。", "データ書き込みエラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        return false;
                     }
                     gbValueChange = false;
                     return true;
                 }
 
-                // 入力エラーチェック
+                // 編集中のセルを確定してから入力エラーチェック
+                dgvList.EndEdit();
                 for (int i = 0; i < dgvList.RowCount; i++)
                 {
                     // A cell that was never filled holds null, and IsNullOrEmpty treats null the
@@ -286,18 +290,22 @@ namespace ArrowBackup
                     if (cXml.SetProperty("ARROWBACKUP", "EXECUTE", "No.", i.ToString(), ((Boolean)dgvList[0, i].Value)) == false)
                     {
                         MessageBox.Show("設定データの書き込みに失敗しました。", "データ書き込みエラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        return false;
                     }
                     if (cXml.SetProperty("ARROWBACKUP", "SOURCE" , "No.", i.ToString(), (string)dgvList[1, i].Value) == false)
                     {
                         MessageBox.Show("設定データの書き込みに失敗しました。", "データ書き込みエラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        return false;
                     }
                     if (cXml.SetProperty("ARROWBACKUP", "DEST"   , "No.", i.ToString(), (string)dgvList[2, i].Value) == false)
                     {
                         MessageBox.Show("設定データの書き込みに失敗しました。", "データ書き込みエラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        return false;
                     }
                     if (cXml.SetProperty("ARROWBACKUP", "ERASE"  , "No.", i.ToString(), ((Boolean)dgvList[3, i].Value)) == false)
                     {
                         MessageBox.Show("設定データの書き込みに失敗しました。", "データ書き込みエラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                        return false;
                     }
                     // A saved row returns from the red unsaved colour to the normal colours.
                     dgvList[0, i].Style.BackColor = Color.WhiteSmoke;
@@ -315,6 +323,7 @@ namespace ArrowBackup
                 if (cXml.SetProperty("ARROWBACKUP", "SYSTEM", "LISTCNT", "VALUE", dgvList.RowCount) == false)
                 {
                     MessageBox.Show("設定データの書き込みに失敗しました。", "データ書き込みエラー", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                    return false;
                 }
                 gbValueChange = false;
                 return true;

@@ -56,6 +56,26 @@ namespace ArrowBackup.Tests
             xRoot.Save(sSettings);
         }
 
+        // Runs an action and answers every message box it opens with dr; returns their captions.
+        private static string[] Answering(DialogResult dr, Action action)
+        {
+            System.Collections.Generic.List<string> lstCaption = new System.Collections.Generic.List<string>();
+            using (Timer tAnswer = new Timer { Interval = 50 })
+            {
+                tAnswer.Tick += (s, e) =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToArray())
+                    {
+                        lstCaption.Add(f.Text);
+                        f.DialogResult = dr;
+                    }
+                };
+                tAnswer.Start();
+                action();
+            }
+            return lstCaption.ToArray();
+        }
+
         private frmCopyList Open()
         {
             frmCopyList form = new frmCopyList();
@@ -122,6 +142,41 @@ namespace ArrowBackup.Tests
                 Assert.Equal(new[] { "False", "/data/a", "/backup/a", "True" }, new[] { value("EXECUTE", "0"), value("SOURCE", "0"), value("DEST", "0"), value("ERASE", "0") });
                 Assert.Equal(new[] { "True", "/data/new", "/backup/new", "False" }, new[] { value("EXECUTE", "1"), value("SOURCE", "1"), value("DEST", "1"), value("ERASE", "1") });
                 Assert.NotEqual(Color.Red, grid[1, 1].Style.BackColor);
+            }
+        }
+
+        [Fact]
+        public void SaveRefusesAFolderClearedInAnOpenEdit()
+        {
+            WriteList(1, new object[] { true, "/data/a", "/backup/a", false });
+
+            using (frmCopyList form = Open())
+            {
+                DataGridView grid = Grid(form);
+                grid.CurrentCell = grid[2, 0];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = "";
+
+                Assert.Equal("エラー", Answering(DialogResult.OK, () => Menu(form, "リストの保存")).Distinct().Single());
+                Assert.Equal("/backup/a", XElement.Load(sSettings).Element("DEST").Value);
+            }
+        }
+
+        [Fact]
+        public void AnEditByKeyboardMarksItsOwnRowUnsaved()
+        {
+            WriteList(2, new object[] { true, "/data/a", "/backup/a", false }, new object[] { true, "/data/b", "/backup/b", false });
+
+            using (frmCopyList form = Open())
+            {
+                DataGridView grid = Grid(form);
+                grid.CurrentCell = grid[1, 1];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = "/data/c";
+                grid.EndEdit();
+
+                Assert.Equal(Color.Red, grid[1, 1].Style.BackColor);
+                Assert.NotEqual(Color.Red, grid[1, 0].Style.BackColor);
             }
         }
 
