@@ -946,20 +946,16 @@ namespace ToolLibrary
                         {
                             foreach (FileInfo FiCopyFile in diSource.GetFiles())
                             {
-                                Hashtable dicel = htSourceFile;     // 構造体データ配置
                                 // All three tables use the same iTbCnt before it is incremented,
                                 // so entry n refers to the same file in each table, and htFileNo
                                 // starts as n mapped to n.
-                                lock (dicel) { htSourceFile[iTbCnt] = diSource.FullName + @"\" + FiCopyFile.Name; }
+                                lock (htSourceFile) { htSourceFile[iTbCnt] = diSource.FullName + @"\" + FiCopyFile.Name; }     // 構造体データ配置
 
-                                dicel = htDestinationFile;     // 構造体データ配置
-                                lock (dicel) { htDestinationFile[iTbCnt] = diDestination.FullName + @"\" + FiCopyFile.Name; }
+                                lock (htDestinationFile) { htDestinationFile[iTbCnt] = diDestination.FullName + @"\" + FiCopyFile.Name; }     // 構造体データ配置
 
-                                dicel = htFileNo;     // 構造体データ配置
-                                lock (dicel) { htFileNo.Add(iTbCnt, iTbCnt); }
+                                lock (htFileNo) { htFileNo.Add(iTbCnt, iTbCnt); }     // 構造体データ配置
 
-                                string dicel2 = sFilTbl;     // 構造体データ配置
-                                lock (dicel2) { sFilTbl = (string)htSourceFile[iTbCnt]; }     // モニター用
+                                lock (sFilTbl) { sFilTbl = (string)htSourceFile[iTbCnt]; }     // モニター用
 
                                 // Incremented atomically because the Count getter reads it from
                                 // another thread.
@@ -1052,14 +1048,12 @@ namespace ToolLibrary
                         string sPathDestination = (string)destinationFolders.Dequeue();
 
                         // ハッシュテーブルの作成
-                        Hashtable dicel = htDelSourFile;        // 削除ファイルリスト データ配置
                         // The trailing backslash makes Path.GetDirectoryName in thFileDelete
                         // return the folder itself. For file entries it returns the containing
                         // folder, so both kinds take part in the folder pass.
-                        lock (dicel) { htDelSourFile[iDelTbCnt] = sPathSource + @"\"; }
+                        lock (htDelSourFile) { htDelSourFile[iDelTbCnt] = sPathSource + @"\"; }     // 削除ファイルリスト データ配置
 
-                        dicel = htDelDestFile;        // 削除ファイルリスト データ配置
-                        lock (dicel) { htDelDestFile[iDelTbCnt] = sPathDestination + @"\"; }
+                        lock (htDelDestFile) { htDelDestFile[iDelTbCnt] = sPathDestination + @"\"; }     // 削除ファイルリスト データ配置
 
                         // カウント処理
                         Interlocked.Increment(ref iDelTbCnt);
@@ -1086,15 +1080,12 @@ namespace ToolLibrary
                         {
                             foreach (FileInfo FiCopyFile in diDestination.GetFiles())
                             {
-                                dicel = htDelSourFile;        // 削除ファイルリスト データ配置
-                                lock (dicel) { htDelSourFile[iDelTbCnt] = diSource.FullName + @"\" + FiCopyFile.Name; }
+                                lock (htDelSourFile) { htDelSourFile[iDelTbCnt] = diSource.FullName + @"\" + FiCopyFile.Name; }     // 削除ファイルリスト データ配置
 
-                                dicel = htDelDestFile;        // 削除ファイルリスト データ配置
-                                lock (dicel) { htDelDestFile[iDelTbCnt] = diDestination.FullName + @"\" + FiCopyFile.Name; }
+                                lock (htDelDestFile) { htDelDestFile[iDelTbCnt] = diDestination.FullName + @"\" + FiCopyFile.Name; }     // 削除ファイルリスト データ配置
 
                                 // モニター用
-                                string dicel2 = sDelTbl;     // 構造体データ配置
-                                lock (dicel2) { sDelTbl = (string)htDelDestFile[iDelTbCnt]; }
+                                lock (sDelTbl) { sDelTbl = (string)htDelDestFile[iDelTbCnt]; }     // 構造体データ配置
 
                                 Interlocked.Increment(ref iDelTbCnt);
                                 // Besides the check after each folder, stopping is also checked
@@ -1516,8 +1507,7 @@ namespace ToolLibrary
                         {
                             // 処理をしたファイル情報モニター
                             // モニター用
-                            string dicel = sFolDel;
-                            lock (dicel) { sFolDel = sDelFol; }    // Folder delete
+                            lock (sFolDel) { sFolDel = sDelFol; }    // Folder delete
 
                             try
                             {
@@ -1572,8 +1562,7 @@ namespace ToolLibrary
                         {
                             // 処理をしたファイル情報モニター
                             // モニター用
-                            string dicel = sFilDel;
-                            lock (dicel) { sFilDel = (string)htDelDestFile[i]; }    // File delete
+                            lock (sFilDel) { sFilDel = (string)htDelDestFile[i]; }    // File delete
                            
                             try
                             {
