@@ -53,7 +53,7 @@ namespace ToolLibrary
         bool bMirrorTerm;       // Mirrorループ停止   true:強制的にループ停止
         bool bErr;              // 致命的なエラー発生 true:エラー発生
         bool bScanErr;          // コピー元の読込エラー true:削除しない
-        bool dProEnable;                                        // プラグレスバー取得要否
+        bool bProEnable;                                        // プラグレスバー取得要否
         List<string> lstErrInfo = new List<string>();          // ErrInfo 保有数無制限
         List<string> lstCopyErrFile = new List<string>();      // ファイルコピー時エラー上限４０件
         SProgress dPro;                                         // プログレスバー
@@ -70,7 +70,7 @@ namespace ToolLibrary
                 get
                 {
                     // プログレスバー取得要否決定
-                    if (dProEnable == false)
+                    if (bProEnable == false)
                     {
                         for (int iC = 0; iC < 4; iC++)
                         {
@@ -268,7 +268,7 @@ namespace ToolLibrary
                 iProValMoni.iProFolDel = 0;            // プログレスの処理値（フォルダ削除、モニター用）
 
                 // 戻り値処理状態
-                dProEnable = false;     // プログレスバー取得要否    v2.0.1.9 23/02/19
+                bProEnable = false;     // プログレスバー取得要否    v2.0.1.9 23/02/19
                 bExecuted = false;      // 実行中フラグ              true:実行中で有る
                 bTerm = false;          // 強制停止フラグ            true:強制的に停止する
                 bMirrorTerm = false;    // Mirrorループ停止          true:強制的にループ停止
@@ -357,7 +357,7 @@ namespace ToolLibrary
             /// <returns>true:コピー成功 false:コピー失敗</returns>
             public bool MirrorCopy(string sSourcePath, string sDestinationPath, bool bDeleteFlag, bool bOverWrite)
             {
-                dProEnable = false;     // プログレスバー取得要否
+                bProEnable = false;     // プログレスバー取得要否
 
                 // 引数エラー判定
                 if ((sSourcePath == "") || (sDestinationPath == ""))
@@ -389,8 +389,8 @@ namespace ToolLibrary
                 // "D:\Backup\Data" on every system. When both folders already end in the same
                 // name, the target is used as given.
                 string sSourceName = Path.GetFileName(sSolPathChk + ".$$$");
-                string sDestinatoinName = Path.GetFileName(sDesPathChk + ".$$$");
-                if (sSourceName != sDestinatoinName)
+                string sDestinationName = Path.GetFileName(sDesPathChk + ".$$$");
+                if (sSourceName != sDestinationName)
                 {
                     sSourceName = sSourceName.Substring(0, sSourceName.Length - 4);
 
@@ -525,7 +525,7 @@ namespace ToolLibrary
 
                 // Enabled only from here on, so while scanning and deleting, Progress reports the
                 // copy bars as 0.
-                dProEnable = true;                      // プログレスバー取得要否
+                bProEnable = true;                      // プログレスバー取得要否
 
                 while (true)
                 {
@@ -673,7 +673,7 @@ namespace ToolLibrary
 
                 // Follows the same path rules and pass loop as MirrorCopy, but builds no delete
                 // list, creates no folders and deletes nothing.
-                dProEnable = false;     // プログレスバー取得要否
+                bProEnable = false;     // プログレスバー取得要否
 
                 // 引数エラー判定
                 if ((sDiffFolder1 == "") || (sDiffFolder2 == ""))
@@ -698,8 +698,8 @@ namespace ToolLibrary
                     sDesPathChk = sDesPathChk.Remove(sDesPathChk.Length - 2, 1);
                 }
                 string sSourceName = Path.GetFileName(sSolPathChk + ".$$$");
-                string sDestinatoinName = Path.GetFileName(sDesPathChk + ".$$$");
-                if (sSourceName != sDestinatoinName)
+                string sDestinationName = Path.GetFileName(sDesPathChk + ".$$$");
+                if (sSourceName != sDestinationName)
                 {
                     sSourceName = sSourceName.Substring(0, sSourceName.Length - 4);
 
@@ -794,7 +794,7 @@ namespace ToolLibrary
                 iFileTotalCntAll = htFileNo.Count;     // コピー予定総数
                 iProVal.iProCopyAll = 0;                // プログレスの処理値（ファイルコピー・総数）
 
-                dProEnable = true;                      // プログレスバー取得要否
+                bProEnable = true;                      // プログレスバー取得要否
 
                 while(true)
                 {
@@ -979,23 +979,23 @@ namespace ToolLibrary
                             destinationFolders.Enqueue(diDestination.FullName + @"\" + di.Name);
 
                             // フォルダの中にファイルが存在しなければコピー先にフォルダ作成（コピー時とベリファイ時判定）
-                            int Count = 0;
+                            int iFileCnt = 0;
                             if (Directory.Exists(diSource.FullName + @"\" + di.Name))
                             {
                                 try
                                 {
-                                    Count = Directory.GetFiles(diSource.FullName + @"\" + di.Name, "*", SearchOption.TopDirectoryOnly).Length;
+                                    iFileCnt = Directory.GetFiles(diSource.FullName + @"\" + di.Name, "*", SearchOption.TopDirectoryOnly).Length;
                                 }
                                 // ファイル作成時例外
                                 catch (Exception e)
                                 {
                                     StatusBuf(1, "[Error]" + e.Message);
                                     ErrInfo(e.Message);
-                                    Count = -1;
+                                    iFileCnt = -1;
                                 }
 
                             }
-                            if ((Count == 0) && (!Directory.Exists(diDestination.FullName + @"\" + di.Name)) && (bMakeFolderFlag))
+                            if ((iFileCnt == 0) && (!Directory.Exists(diDestination.FullName + @"\" + di.Name)) && (bMakeFolderFlag))
                             {
                                 Directory.CreateDirectory(diDestination.FullName + @"\" + di.Name);
                             }
@@ -1140,7 +1140,7 @@ namespace ToolLibrary
 
                 // スレッドへの受け渡し用パラメータ変数
                 int iStart = 0;
-                int iEbd = 0;
+                int iEnd = 0;
                 int iTh = 0;
                 //新たに追加された値
                 bool bOverWrite = false;
@@ -1150,14 +1150,14 @@ namespace ToolLibrary
                 // number 0 to 3, and the overwrite rule.
                 objPara2 = (object[])objPara;
                 iStart = (int)objPara2[0];
-                iEbd = (int)objPara2[1];
+                iEnd = (int)objPara2[1];
                 iTh = (int)objPara2[2];
                 bOverWrite = (bool)objPara2[3];
 
                 // 各スレッド処理
                 try
                 {
-                    for (int i = iStart; i < iEbd; i++)
+                    for (int i = iStart; i < iEnd; i++)
                     {
                         // プログレスの処理値
                         Interlocked.Increment(ref iProVal.iProCopy[iTh]);        // 各スレッドのコピー処理値
@@ -1321,19 +1321,19 @@ namespace ToolLibrary
 
                 // スレッドへの受け渡し用パラメータ変数
                 int iStart = 0;
-                int iEbd = 0;
+                int iEnd = 0;
                 int iTh = 0;
                 // スレッドへの受け渡し用パラメータポインター
                 object[] objPara2;
                 objPara2 = (object[])objPara;
                 iStart = (int)objPara2[0];
-                iEbd = (int)objPara2[1];
+                iEnd = (int)objPara2[1];
                 iTh = (int)objPara2[2];
 
                 // 各スレッド処理
                 try
                 {
-                    for (int i = iStart; i < iEbd; i++)
+                    for (int i = iStart; i < iEnd; i++)
                     {
                         // プログレスの処理値
                         Interlocked.Increment(ref iProVal.iProCopy[iTh]);        // 各スレッドのコピー処理値
@@ -1344,7 +1344,7 @@ namespace ToolLibrary
 
                         DirectoryInfo diFrom = new DirectoryInfo(Path.GetDirectoryName((string)htSourceFile[htFileNo[i]]));
                         DirectoryInfo diTo = new DirectoryInfo(Path.GetDirectoryName((string)htDestinationFile[htFileNo[i]]));
-                        bool CoFlag;
+                        bool bCopied;
 
                         // Source paths are matched one by one against lstCopyFiles, so this filter
                         // costs one list scan per file.
@@ -1352,17 +1352,17 @@ namespace ToolLibrary
                         {
                             if (lstCopyFiles.Count != 0)
                             {
-                            CoFlag = false;
+                            bCopied = false;
                             // モードがＣｏｐｙの場合は、ファイル比較ハッシュテーブルより削除
                             for (int j = 0; j < lstCopyFiles.Count; j++)
                             {
                                 if ((string)htSourceFile[htFileNo[i]] == lstCopyFiles[j][0])
                                 {
-                                    CoFlag = true;
+                                    bCopied = true;
                                     break;
                                 }
                             }
-                                if (CoFlag != true)
+                                if (bCopied != true)
                                 {
                                     lock (htFileNo) { htFileNo.Remove(i); }
                                     continue;
@@ -1476,8 +1476,8 @@ namespace ToolLibrary
             /// <summary>ファイル削除処理</summary>
             private void thFileDelete()
             {
-                // 削除したファイル名ファイル名、削除したフォルダ名
-                string sDelFile = "";
+                // コピー元のフォルダ名、削除したフォルダ名
+                string sSourceFol = "";
                 string sDelFol = "";
 
                 try
@@ -1486,8 +1486,8 @@ namespace ToolLibrary
                     // folder is gone; the second removes target files whose source path was not
                     // found by the scan.
                     int iDelCount = htDelDestFile.Count;
-                    Hashtable sFolName = new Hashtable();
-                    sFolName.Clear();
+                    Hashtable htFolName = new Hashtable();
+                    htFolName.Clear();
 
                     for (int i = 0; i < iDelCount; i++)
                     {
@@ -1496,14 +1496,14 @@ namespace ToolLibrary
 
                         // A folder entry "D:\B\Old\" gives "D:\B\Old"; a file entry
                         // "D:\B\Old\a.txt" gives "D:\B\Old".
-                        sDelFile = Path.GetDirectoryName((string)htDelSourFile[i]);
+                        sSourceFol = Path.GetDirectoryName((string)htDelSourFile[i]);
                         sDelFol = Path.GetDirectoryName((string)htDelDestFile[i]);
 
-                        // sFolName holds source folders already handled, so later entries from the
+                        // htFolName holds source folders already handled, so later entries from the
                         // same folder skip the disk checks. Subfolders of a removed folder fail
                         // the Directory.Exists test because the recursive delete already took
                         // them.
-                        if (!sFolName.ContainsKey(sDelFile) && !Directory.Exists(sDelFile) && Directory.Exists(sDelFol))
+                        if (!htFolName.ContainsKey(sSourceFol) && !Directory.Exists(sSourceFol) && Directory.Exists(sDelFol))
                         {
                             // 処理をしたファイル情報モニター
                             // モニター用
@@ -1519,7 +1519,7 @@ namespace ToolLibrary
 
                                 // フォルダ削除
                                 diFol.Delete(true);
-                                sFolName[sDelFile] = "DEL";
+                                htFolName[sSourceFol] = "DEL";
 
                                 Interlocked.Increment(ref iDelete);
                                 StatusBuf(3, Path.GetFileName(sFolDel) + " -> Folder delete");
@@ -1721,19 +1721,19 @@ namespace ToolLibrary
                 // The two files match only when their lowercase hex digests are equal as strings.
                 if ((sMode == "MD5") || (sMode == "SHA1"))
                 {
-                    string sMD5 = "";
-                    string sMD6 = "";
+                    string sHash1 = "";
+                    string sHash2 = "";
                     // ファイルハッシュ化
-                    if (FileHash(sDiff1, sMode, ref sMD5) == false)
+                    if (FileHash(sDiff1, sMode, ref sHash1) == false)
                     {
                         return false;
                     }
-                    if (FileHash(sDiff2, sMode, ref sMD6) == false)
+                    if (FileHash(sDiff2, sMode, ref sHash2) == false)
                     {
                         return false;
                     }
                     // ベリファイ
-                    if (sMD5 != sMD6)
+                    if (sHash1 != sHash2)
                     {
                         return false;
                     }
