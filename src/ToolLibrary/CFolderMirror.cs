@@ -86,7 +86,7 @@ namespace ToolLibrary
                         // 1 of 4 gives 25. A worker with an empty range reports 100.
                         if (iProCopyMax[iC] != 0)
                         {
-                            dPro.dProCopy[iC] = (((double)iProVal.iProCopy[iC] / (double)iProCopyMax[iC]) * 100);
+                            dPro.dProCopy[iC] = (((double)iProVal.iProCopy[iC] / iProCopyMax[iC]) * 100);
                         }
                         else
                         {
@@ -94,7 +94,7 @@ namespace ToolLibrary
                         }
                         if (iFileTotalCntAll != 0)
                         {
-                            dPro.dProCopyAll = (((double)iProVal.iProCopyAll / (double)iFileTotalCntAll) * 100);
+                            dPro.dProCopyAll = (((double)iProVal.iProCopyAll / iFileTotalCntAll) * 100);
                         }
                         else
                         {
@@ -104,7 +104,7 @@ namespace ToolLibrary
                     // An empty delete list reports 100 rather than dividing by zero.
                     if (iProFileDelMax != 0)
                     {
-                        dPro.dProFileDel = (((double)iProVal.iProFileDel / (double)iProFileDelMax) * 100);
+                        dPro.dProFileDel = (((double)iProVal.iProFileDel / iProFileDelMax) * 100);
                     }
                     else
                     {
@@ -112,7 +112,7 @@ namespace ToolLibrary
                     }
                     if (iProFolDelMax != 0)
                     {
-                        dPro.dProFolderDel = (((double)iProVal.iProFolDel / (double)iProFolDelMax) * 100);
+                        dPro.dProFolderDel = (((double)iProVal.iProFolDel / iProFolDelMax) * 100);
                     }
                     else
                     {
