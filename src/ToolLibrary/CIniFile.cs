@@ -152,27 +152,27 @@ namespace ToolLibrary
 		public string[] ReadSections()
 		{
 			int iSearchLine = 0;
-			string sSearchSecion = "";
+			string sSearchSection = "";
 			var sResult = new StringBuilder();
 
 			while (true)
 			{
 				//セクションを検索
-				if (!FindSection(iSearchLine, ref sSearchSecion, ref iSearchLine))
+				if (!FindSection(iSearchLine, ref sSearchSection, ref iSearchLine))
 					return null;
 
-				if (!string.IsNullOrEmpty(sSearchSecion))
+				if (!string.IsNullOrEmpty(sSearchSection))
 				{
 					// Strips the first and last characters of the trimmed header, so "[Main]"
 					// becomes "Main".
-					sResult.AppendLine(sSearchSecion.Remove(sSearchSecion.Length - 1, 1).Remove(0, 1));
+					sResult.AppendLine(sSearchSection.Remove(sSearchSection.Length - 1, 1).Remove(0, 1));
 				}
 
 				//次の行を検索
 				iSearchLine++;
 
 				//ファイルの終端ならば終了
-				if (string.IsNullOrEmpty(sSearchSecion))
+				if (string.IsNullOrEmpty(sSearchSection))
 				{
 					// The second FindSection sets the name to null at end of file, which ends the
 					// loop after the last header is added.
