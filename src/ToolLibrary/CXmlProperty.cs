@@ -219,7 +219,7 @@ namespace ToolLibrary {
                     if (sTag2 == "") {
                         // The root has no sTag1 yet, so the first child of the document is used;
                         // this is the root element checked above.
-                        XElement xElm = new XElement(new XElement(sTag1, new XAttribute(sKeyName, sAttribute), new XText(sData)));
+                        XElement xElm = new XElement(sTag1, new XAttribute(sKeyName, sAttribute), new XText(sData));
                         xFile.Elements().First().Add(xElm);
                     }
                     else {
