@@ -31,10 +31,10 @@ namespace ArrowBackup
         private void frmCopyList_Load(object sender, EventArgs e)
         {
             int iCnt = 0;
-            string sBox = "";
-            string dBox = "";
-            Boolean eBox = false;
-            Boolean gBox = true;
+            string sSource = "";
+            string sDest = "";
+            Boolean bErase = false;
+            Boolean bExecute = true;
 
             //
             // 設定ファイル読み込み
@@ -106,15 +106,15 @@ namespace ArrowBackup
                 dgvList.Rows.Add(iCnt);
                 for (int i = 0; i < iCnt; i++)
                 {
-                    if (cXml.GetProperty("ARROWBACKUP", "EXECUTE", "No.", i.ToString(), ref gBox) == false) { gBox = true; }
-                    if (cXml.GetProperty("ARROWBACKUP", "SOURCE", "No.", i.ToString(), ref sBox) == false) { sBox = ""; }
-                    if (cXml.GetProperty("ARROWBACKUP", "DEST", "No.", i.ToString(), ref dBox) == false) { dBox = ""; }
-                    if (cXml.GetProperty("ARROWBACKUP", "ERASE", "No.", i.ToString(), ref eBox) == false) { eBox = false; }
+                    if (cXml.GetProperty("ARROWBACKUP", "EXECUTE", "No.", i.ToString(), ref bExecute) == false) { bExecute = true; }
+                    if (cXml.GetProperty("ARROWBACKUP", "SOURCE", "No.", i.ToString(), ref sSource) == false) { sSource = ""; }
+                    if (cXml.GetProperty("ARROWBACKUP", "DEST", "No.", i.ToString(), ref sDest) == false) { sDest = ""; }
+                    if (cXml.GetProperty("ARROWBACKUP", "ERASE", "No.", i.ToString(), ref bErase) == false) { bErase = false; }
 
-                    dgvList[0, i].Value = gBox;
-                    dgvList[1, i].Value = sBox;
-                    dgvList[2, i].Value = dBox;
-                    dgvList[3, i].Value = eBox;
+                    dgvList[0, i].Value = bExecute;
+                    dgvList[1, i].Value = sSource;
+                    dgvList[2, i].Value = sDest;
+                    dgvList[3, i].Value = bErase;
                 }
             }
         }
@@ -441,10 +441,10 @@ namespace ArrowBackup
                 // the row object, so the row styles stay where they are.
                 for (int j = 0; j < 4; j++)
                 {
-                    object strWp;
-                    strWp = dgvList[j, iArray[i]].Value;
+                    object objWp;
+                    objWp = dgvList[j, iArray[i]].Value;
                     dgvList[j, iArray[i]].Value = dgvList[j, iArray[i] - 1].Value;
-                    dgvList[j, iArray[i] - 1].Value = strWp;
+                    dgvList[j, iArray[i] - 1].Value = objWp;
                 }
                 dgvList.CurrentCell = dgvList[0, iArray[i] - 1];
             }
@@ -500,10 +500,10 @@ namespace ArrowBackup
                 }
                 for (int j = 0; j < 4; j++)
                 {
-                    object strWp;
-                    strWp = dgvList[j, iArray[i]].Value;
+                    object objWp;
+                    objWp = dgvList[j, iArray[i]].Value;
                     dgvList[j, iArray[i]].Value = dgvList[j, iArray[i] + 1].Value;
-                    dgvList[j, iArray[i] + 1].Value = strWp;
+                    dgvList[j, iArray[i] + 1].Value = objWp;
                 }
                 dgvList.CurrentCell = dgvList[0, iArray[i] + 1];
             }
